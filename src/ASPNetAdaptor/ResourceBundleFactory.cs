@@ -1,0 +1,4 @@
+namespace com.obrotro.wing.util {
+    public interface ResourceBundleFactory {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for J#'s java.lang.IllegalStateException (vjslib).
+namespace java.lang {
+    public class IllegalStateException : System.Exception {
+        
+        public IllegalStateException(string message) : base(message) {
+        }
+    }
+}
