@@ -18,7 +18,8 @@ public class StateHandler : IHttpHandler, System.Web.SessionState.IRequiresSessi
         site.setApplicationAttribute("hits", (hits == null ? 1 : (int)hits + 1));
         string locale = context.Request.QueryString["locale"];
         if (locale != null) {
-            site.overrideSystemLocale(locale.Length == 0 ? null : new java.util.Locale(locale.Split('_')[0], locale.Split('_')[1]));
+            string[] parts = locale.Split('_');
+            site.overrideSystemLocale(locale.Length == 0 ? null : new java.util.Locale(parts[0], parts[1]));
         }
         StringBuilder text = new StringBuilder();
         foreach (com.obrotro.wing.Component c in new com.obrotro.wing.Component[] { site, user }) {
@@ -34,13 +35,15 @@ public class StateHandler : IHttpHandler, System.Web.SessionState.IRequiresSessi
         if (context.Request.QueryString["read"] != null) {
             java.io.InputStream stream = site.getResourceStream("docs", context.Request.QueryString["read"]);
             text.Append("read=");
-            for (int b = (stream == null ? -1 : stream.read()); b != -1; b = stream.read()) {
-                text.Append((char)b);
-            }
-            text.Append(stream == null ? "(none)\n" : "\n");
-            if (stream != null) {
+            if (stream == null) {
+                text.Append("(none)");
+            } else {
+                for (int b = stream.read(); b != -1; b = stream.read()) {
+                    text.Append((char)b);
+                }
                 stream.close();
             }
+            text.Append("\n");
         }
         if (context.Request.QueryString["key"] != null) {
             text.AppendFormat("key={0}\n", site.getConfigurationValue(context.Request.QueryString["key"]) ?? "(none)");
