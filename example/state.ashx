@@ -3,7 +3,7 @@ using System.Web;
 using System.Text;
 using com.obrotro.wing.aspnetadaptor;
 
-// Counts this browser's visits in every WING state and shows what the static adaptor gives.
+// Counts this browser's visits in every WING state (?forget=1 removes them but the cache's) and shows what the static adaptor gives.
 public class StateHandler : IHttpHandler, System.Web.SessionState.IRequiresSessionState {
     
     public bool IsReusable {
@@ -47,6 +47,11 @@ public class StateHandler : IHttpHandler, System.Web.SessionState.IRequiresSessi
         }
         if (context.Request.QueryString["key"] != null) {
             text.AppendFormat("key={0}\n", site.getConfigurationValue(context.Request.QueryString["key"]) ?? "(none)");
+        }
+        if (context.Request.QueryString["forget"] != null) {
+            foreach (java.util.Map state in new java.util.Map[] { user.getUserState(), user.getSessionState(), user.getClientSessionState(), user.getDeviceState() }) {
+                state.remove("visits");
+            }
         }
         user.commitState();
         context.Response.ContentType = "text/plain";

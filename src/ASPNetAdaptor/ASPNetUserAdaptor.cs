@@ -195,6 +195,13 @@ namespace com.obrotro.wing.aspnetadaptor {
         }
         
         void writeSessionState() {
+            int i = (this.session.Count - 1);
+            while ((i >= 0)) {
+                if (this.session.Keys[i].StartsWith(SESSION_STATE_PREFIX, vjslib.StringComparison.Ordinal)) {
+                    this.session.RemoveAt(i);
+                }
+                i = (i - 1);
+            }
             java.util.Iterator e = this.sessionState.keySet().iterator();
             while (e.hasNext()) {
                 vjslib.String name = ((vjslib.String)e.next());
@@ -217,12 +224,12 @@ namespace com.obrotro.wing.aspnetadaptor {
         
         void writeStateToCookie(vjslib.String cookieName, java.util.Map state, bool persistent, bool perServer) {
             if (((state == null) 
-                        || state.isEmpty())) {
+                        || (state.isEmpty() && (this.context.Request.Cookies[cookieName] == null)))) {
                 return ;
             }
             vjslib.Web.HttpCookie cookie = new vjslib.Web.HttpCookie(cookieName);
-            if (persistent) {
-                cookie.Expires = vjslib.DateTime.Now.AddYears(1);
+            if ((persistent || state.isEmpty())) {
+                cookie.Expires = vjslib.DateTime.Now.AddYears((state.isEmpty() ? -1 : 1));
             }
             cookie.Path = (!perServer ? getCookiePath(this.context) : "/");
             cookie.Value = com.obrotro.wing.util.Cookies.createCookieValue(state);

@@ -18,6 +18,12 @@ namespace java.util {
             return previous;
         }
         
+        public virtual object remove(object key) {
+            object previous = this.table[key];
+            this.table.Remove(key);
+            return previous;
+        }
+        
         public virtual bool isEmpty() {
             return (this.table.Count == 0);
         }

@@ -6,6 +6,8 @@ namespace java.util {
         
         object put(object key, object value);
         
+        object remove(object key);
+        
         bool isEmpty();
         
         Set keySet();

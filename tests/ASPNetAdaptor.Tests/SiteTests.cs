@@ -64,6 +64,8 @@ namespace com.obrotro.wing.aspnetadaptor.tests {
             Assert.Equal(System.DateTime.MinValue, cookies["WINGSession"].Expires);
             Assert.True(cookies["WINGUser"].Expires > System.DateTime.Now.AddDays(360));
             Assert.True(cookies["WINGDevice"].Expires > System.DateTime.Now.AddDays(360));
+            Site.Get(jar, "?forget=1");
+            Assert.Equal("user 1 session 1 client 1 device 1 cache 4", Value(Site.Get(jar, ""), "visits"));
         }
     }
 }
