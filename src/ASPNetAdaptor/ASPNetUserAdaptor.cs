@@ -228,8 +228,11 @@ namespace com.obrotro.wing.aspnetadaptor {
                 return ;
             }
             vjslib.Web.HttpCookie cookie = new vjslib.Web.HttpCookie(cookieName);
-            if ((persistent || state.isEmpty())) {
-                cookie.Expires = vjslib.DateTime.Now.AddYears((state.isEmpty() ? -1 : 1));
+            if (persistent) {
+                cookie.Expires = vjslib.DateTime.Now.AddYears(1);
+            }
+            if (state.isEmpty()) {
+                cookie.Expires = vjslib.DateTime.Now.AddYears(-1);
             }
             cookie.Path = (!perServer ? getCookiePath(this.context) : "/");
             cookie.Value = com.obrotro.wing.util.Cookies.createCookieValue(state);
