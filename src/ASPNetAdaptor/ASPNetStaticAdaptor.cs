@@ -1,23 +1,22 @@
 using java.util;
 using java.lang;
-using vjslib = global::System;
 
 namespace com.obrotro.wing.aspnetadaptor {
     public abstract class ASPNetStaticAdaptor : com.obrotro.wing.StaticEnvironmentAdaptor {
         
-        public const vjslib.String DESCRIPTION = "ASP.NET Static Environment Adaptor";
+        public const System.String DESCRIPTION = "ASP.NET Static Environment Adaptor";
         
-        private vjslib.String appFilePath;
+        private System.String appFilePath;
         
         private java.util.Locale locale;
         
-        private vjslib.Web.HttpApplicationState applicationState;
+        private System.Web.HttpApplicationState applicationState;
         
-        public abstract com.obrotro.wing.util.ResourceBundleFactory getResourceBundleFactory(vjslib.String bundleName);
+        public abstract com.obrotro.wing.util.ResourceBundleFactory getResourceBundleFactory(System.String bundleName);
         
         public abstract Logger getDiagnosticLogger();
         
-        public ASPNetStaticAdaptor(vjslib.Web.HttpApplication app) {
+        public ASPNetStaticAdaptor(System.Web.HttpApplication app) {
             this.appFilePath = null;
             this.locale = Locale.getDefault();
             this.applicationState = null;
@@ -28,7 +27,7 @@ namespace com.obrotro.wing.aspnetadaptor {
             this.applicationState = app.Application;
         }
         
-        public virtual vjslib.String getComponentDescription() {
+        public virtual System.String getComponentDescription() {
             return DESCRIPTION;
         }
         
@@ -44,7 +43,7 @@ namespace com.obrotro.wing.aspnetadaptor {
             return 0;
         }
         
-        public virtual vjslib.String getComponentVendor() {
+        public virtual System.String getComponentVendor() {
             return "Obrotro Systems Inc.";
         }
         
@@ -53,32 +52,32 @@ namespace com.obrotro.wing.aspnetadaptor {
             return childComponents;
         }
         
-        public virtual vjslib.String[] listResourcePath(vjslib.String root, vjslib.String path) {
-            vjslib.String rootPath = this.getRootPath(root);
+        public virtual System.String[] listResourcePath(System.String root, System.String path) {
+            System.String rootPath = this.getRootPath(root);
             if ((rootPath == null)) {
-                vjslib.String[] emptyPaths = new vjslib.String[0];
+                System.String[] emptyPaths = new System.String[0];
                 return emptyPaths;
             }
-            vjslib.String fpath = new System.Text.StringBuilder().Append(this.appFilePath).Append(rootPath).ToString();
+            System.String fpath = new System.Text.StringBuilder().Append(this.appFilePath).Append(rootPath).ToString();
             if (!isWithinBase(fpath, new System.Text.StringBuilder().Append(fpath).Append(path).ToString())) {
-                vjslib.String[] outsidePaths = new vjslib.String[0];
+                System.String[] outsidePaths = new System.String[0];
                 return outsidePaths;
             }
-            vjslib.String[] files;
+            System.String[] files;
             try {
-                files = vjslib.IO.Directory.GetFiles(new System.Text.StringBuilder().Append(fpath).Append(path).ToString());
+                files = System.IO.Directory.GetFiles(new System.Text.StringBuilder().Append(fpath).Append(path).ToString());
             } catch (System.Exception) {
-                vjslib.String[] noFiles = new vjslib.String[0];
+                System.String[] noFiles = new System.String[0];
                 files = noFiles;
             }
-            vjslib.String[] dirs;
+            System.String[] dirs;
             try {
-                dirs = vjslib.IO.Directory.GetDirectories(new System.Text.StringBuilder().Append(fpath).Append(path).ToString());
+                dirs = System.IO.Directory.GetDirectories(new System.Text.StringBuilder().Append(fpath).Append(path).ToString());
             } catch (System.Exception) {
-                vjslib.String[] noDirs = new vjslib.String[0];
+                System.String[] noDirs = new System.String[0];
                 dirs = noDirs;
             }
-            vjslib.String[] mergedPaths = new vjslib.String[(files.Length + dirs.Length)];
+            System.String[] mergedPaths = new System.String[(files.Length + dirs.Length)];
             int i = 0;
             while ((i < files.Length)) {
                 mergedPaths[i] = files[i].Substring(fpath.Length);
@@ -92,11 +91,11 @@ namespace com.obrotro.wing.aspnetadaptor {
             return mergedPaths;
         }
         
-        public virtual java.io.InputStream getResourceStream(vjslib.String root, vjslib.String path) {
-            vjslib.String rootPath = this.getRootPath(root);
+        public virtual java.io.InputStream getResourceStream(System.String root, System.String path) {
+            System.String rootPath = this.getRootPath(root);
             if ((rootPath != null)) {
-                vjslib.String basePath = new System.Text.StringBuilder().Append(this.appFilePath).Append(rootPath).ToString();
-                vjslib.String filePath = new System.Text.StringBuilder().Append(basePath).Append(path).ToString();
+                System.String basePath = new System.Text.StringBuilder().Append(this.appFilePath).Append(rootPath).ToString();
+                System.String filePath = new System.Text.StringBuilder().Append(basePath).Append(path).ToString();
                 if (!isWithinBase(basePath, filePath)) {
                     return null;
                 }
@@ -108,15 +107,15 @@ namespace com.obrotro.wing.aspnetadaptor {
             return null;
         }
         
-        public virtual vjslib.String getConfigurationValue(vjslib.String key) {
-            return vjslib.Configuration.ConfigurationSettings.AppSettings[key];
+        public virtual System.String getConfigurationValue(System.String key) {
+            return System.Configuration.ConfigurationSettings.AppSettings[key];
         }
         
-        public virtual object getApplicationAttribute(vjslib.String name) {
+        public virtual object getApplicationAttribute(System.String name) {
             return this.applicationState.Get(name);
         }
         
-        public virtual void setApplicationAttribute(vjslib.String name, object value) {
+        public virtual void setApplicationAttribute(System.String name, object value) {
             this.applicationState.Set(name, value);
         }
         
@@ -132,21 +131,21 @@ namespace com.obrotro.wing.aspnetadaptor {
             }
         }
         
-        private static bool isWithinBase(vjslib.String basePath, vjslib.String fullPath) {
+        private static bool isWithinBase(System.String basePath, System.String fullPath) {
             try {
-                vjslib.String baseFull = vjslib.IO.Path.GetFullPath(basePath).TrimEnd('\\', '/');
-                vjslib.String target = vjslib.IO.Path.GetFullPath(fullPath);
-                return target.Equals(baseFull, vjslib.StringComparison.OrdinalIgnoreCase)
-                    || target.StartsWith(baseFull + vjslib.IO.Path.DirectorySeparatorChar, vjslib.StringComparison.OrdinalIgnoreCase);
+                System.String baseFull = System.IO.Path.GetFullPath(basePath).TrimEnd('\\', '/');
+                System.String target = System.IO.Path.GetFullPath(fullPath);
+                return target.Equals(baseFull, System.StringComparison.OrdinalIgnoreCase)
+                    || target.StartsWith(baseFull + System.IO.Path.DirectorySeparatorChar, System.StringComparison.OrdinalIgnoreCase);
             } catch (System.Exception) {
                 return false;
             }
         }
         
-        vjslib.String getRootPath(vjslib.String root) {
-            vjslib.String rootPath = this.getConfigurationValue(new System.Text.StringBuilder().Append("RESOURCE-ROOT:").Append(root).ToString());
+        System.String getRootPath(System.String root) {
+            System.String rootPath = this.getConfigurationValue(new System.Text.StringBuilder().Append("RESOURCE-ROOT:").Append(root).ToString());
             if (((rootPath != null) 
-                        && rootPath.EndsWith("\\", vjslib.StringComparison.Ordinal))) {
+                        && rootPath.EndsWith("\\", System.StringComparison.Ordinal))) {
                 rootPath = rootPath.Substring(0, (rootPath.Length - 1));
             }
             return rootPath;

@@ -1,15 +1,14 @@
 using java.util;
 using java.lang;
-using vjslib = global::System;
 
 namespace com.obrotro.wing.aspnetadaptor {
     public class ASPNetUserAdaptor : com.obrotro.wing.UserEnvironmentAdaptor {
         
-        private const vjslib.String DESCRIPTION = "ASP.NET User Environment Adaptor";
+        private const System.String DESCRIPTION = "ASP.NET User Environment Adaptor";
         
-        private vjslib.Web.HttpContext context;
+        private System.Web.HttpContext context;
         
-        private vjslib.Web.SessionState.HttpSessionState session;
+        private System.Web.SessionState.HttpSessionState session;
         
         private java.util.Map sessionCache;
         
@@ -21,7 +20,7 @@ namespace com.obrotro.wing.aspnetadaptor {
         
         private java.util.Map deviceState;
         
-        private vjslib.String userStateCookieName;
+        private System.String userStateCookieName;
         
         private bool userStatePersistent;
         
@@ -29,19 +28,19 @@ namespace com.obrotro.wing.aspnetadaptor {
         
         private bool shareDeviceState;
         
-        private const vjslib.String SESSION_CACHE_KEY = "Obrotro.WING.SessionCacheKey";
+        private const System.String SESSION_CACHE_KEY = "Obrotro.WING.SessionCacheKey";
         
-        private const vjslib.String SESSION_STATE_PREFIX = "WING.Sess.";
+        private const System.String SESSION_STATE_PREFIX = "WING.Sess.";
         
-        private const vjslib.String SESSION_COOKIE_NAME = "WINGSession";
+        private const System.String SESSION_COOKIE_NAME = "WINGSession";
         
-        private const vjslib.String DEVICE_COOKIE_NAME = "WINGDevice";
+        private const System.String DEVICE_COOKIE_NAME = "WINGDevice";
         
-        private const vjslib.String DEF_USER_COOKIE_NAME = "WINGUser";
+        private const System.String DEF_USER_COOKIE_NAME = "WINGUser";
         
         private const int STATE_INITIAL_CAPACITY = 15;
         
-        public ASPNetUserAdaptor(vjslib.Web.HttpContext context) {
+        public ASPNetUserAdaptor(System.Web.HttpContext context) {
             this.context = null;
             this.session = null;
             this.sessionCache = null;
@@ -59,7 +58,7 @@ namespace com.obrotro.wing.aspnetadaptor {
             this.context = context;
         }
         
-        public virtual void setUserCookieName(vjslib.String value) {
+        public virtual void setUserCookieName(System.String value) {
             this.userStateCookieName = value;
         }
         
@@ -92,7 +91,7 @@ namespace com.obrotro.wing.aspnetadaptor {
             this.deviceState = this.recoverStateFromCookie(DEVICE_COOKIE_NAME);
         }
         
-        public virtual vjslib.String getComponentDescription() {
+        public virtual System.String getComponentDescription() {
             return DESCRIPTION;
         }
         
@@ -108,7 +107,7 @@ namespace com.obrotro.wing.aspnetadaptor {
             return 0;
         }
         
-        public virtual vjslib.String getComponentVendor() {
+        public virtual System.String getComponentVendor() {
             return "Obrotro Systems Inc.";
         }
         
@@ -186,8 +185,8 @@ namespace com.obrotro.wing.aspnetadaptor {
             Map sessionState = new HashMap(STATE_INITIAL_CAPACITY);
             System.Collections.IEnumerator e = this.session.Keys.GetEnumerator();
             while (e.MoveNext()) {
-                vjslib.String name = ((vjslib.String)e.Current);
-                if (name.StartsWith(SESSION_STATE_PREFIX, vjslib.StringComparison.Ordinal)) {
+                System.String name = ((System.String)e.Current);
+                if (name.StartsWith(SESSION_STATE_PREFIX, System.StringComparison.Ordinal)) {
                     sessionState.put(name.Substring(SESSION_STATE_PREFIX.Length), this.session[name]);
                 }
             }
@@ -197,22 +196,22 @@ namespace com.obrotro.wing.aspnetadaptor {
         void writeSessionState() {
             int i = (this.session.Count - 1);
             while ((i >= 0)) {
-                if (this.session.Keys[i].StartsWith(SESSION_STATE_PREFIX, vjslib.StringComparison.Ordinal)) {
+                if (this.session.Keys[i].StartsWith(SESSION_STATE_PREFIX, System.StringComparison.Ordinal)) {
                     this.session.RemoveAt(i);
                 }
                 i = (i - 1);
             }
             java.util.Iterator e = this.sessionState.keySet().iterator();
             while (e.hasNext()) {
-                vjslib.String name = ((vjslib.String)e.next());
-                vjslib.String qualifiedName = new System.Text.StringBuilder().Append(SESSION_STATE_PREFIX).Append(name).ToString();
-                this.session[vjslib.String.Intern(qualifiedName)] = this.sessionState.get(name);
+                System.String name = ((System.String)e.next());
+                System.String qualifiedName = new System.Text.StringBuilder().Append(SESSION_STATE_PREFIX).Append(name).ToString();
+                this.session[System.String.Intern(qualifiedName)] = this.sessionState.get(name);
             }
         }
         
-        java.util.Map recoverStateFromCookie(vjslib.String cookieName) {
+        java.util.Map recoverStateFromCookie(System.String cookieName) {
             Map result;
-            vjslib.Web.HttpCookie cookie = this.context.Request.Cookies[cookieName];
+            System.Web.HttpCookie cookie = this.context.Request.Cookies[cookieName];
             if (((cookie != null) 
                         && (cookie.Value != null))) {
                 result = com.obrotro.wing.util.Cookies.parseCookieValue(cookie.Value);
@@ -222,26 +221,26 @@ namespace com.obrotro.wing.aspnetadaptor {
             return result;
         }
         
-        void writeStateToCookie(vjslib.String cookieName, java.util.Map state, bool persistent, bool perServer) {
+        void writeStateToCookie(System.String cookieName, java.util.Map state, bool persistent, bool perServer) {
             if (((state == null) 
                         || (state.isEmpty() && (this.context.Request.Cookies[cookieName] == null)))) {
                 return ;
             }
-            vjslib.Web.HttpCookie cookie = new vjslib.Web.HttpCookie(cookieName);
+            System.Web.HttpCookie cookie = new System.Web.HttpCookie(cookieName);
             if (persistent) {
-                cookie.Expires = vjslib.DateTime.Now.AddYears(1);
+                cookie.Expires = System.DateTime.Now.AddYears(1);
             }
             if (state.isEmpty()) {
-                cookie.Expires = vjslib.DateTime.Now.AddYears(-1);
+                cookie.Expires = System.DateTime.Now.AddYears(-1);
             }
             cookie.Path = (!perServer ? getCookiePath(this.context) : "/");
             cookie.Value = com.obrotro.wing.util.Cookies.createCookieValue(state);
             this.context.Response.AppendCookie(cookie);
         }
         
-        public static vjslib.String getCookiePath(vjslib.Web.HttpContext context) {
-            vjslib.String path = vjslib.Web.HttpUtility.UrlPathEncode(context.Request.ApplicationPath);
-            vjslib.String cookiePath = ((path.EndsWith("/") 
+        public static System.String getCookiePath(System.Web.HttpContext context) {
+            System.String path = System.Web.HttpUtility.UrlPathEncode(context.Request.ApplicationPath);
+            System.String cookiePath = ((path.EndsWith("/") 
                         == false) 
                         ? new System.Text.StringBuilder().Append(path).Append("/").ToString() : path);
             return cookiePath;

@@ -1,9 +1,7 @@
-using vjslib = global::System;
-
 namespace com.obrotro.wing {
     public interface Component {
         
-        vjslib.String getComponentDescription();
+        System.String getComponentDescription();
         
         int getComponentVersionMajor();
         
@@ -11,7 +9,7 @@ namespace com.obrotro.wing {
         
         long getComponentRevision();
         
-        vjslib.String getComponentVendor();
+        System.String getComponentVendor();
         
         Component[] getChildComponents();
     }

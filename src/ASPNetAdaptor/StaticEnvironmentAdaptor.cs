@@ -1,21 +1,19 @@
-using vjslib = global::System;
-
 namespace com.obrotro.wing {
     public interface StaticEnvironmentAdaptor : Component {
         
-        com.obrotro.wing.util.ResourceBundleFactory getResourceBundleFactory(vjslib.String bundleName);
+        com.obrotro.wing.util.ResourceBundleFactory getResourceBundleFactory(System.String bundleName);
         
         Logger getDiagnosticLogger();
         
-        vjslib.String[] listResourcePath(vjslib.String root, vjslib.String path);
+        System.String[] listResourcePath(System.String root, System.String path);
         
-        java.io.InputStream getResourceStream(vjslib.String root, vjslib.String path);
+        java.io.InputStream getResourceStream(System.String root, System.String path);
         
-        vjslib.String getConfigurationValue(vjslib.String key);
+        System.String getConfigurationValue(System.String key);
         
-        object getApplicationAttribute(vjslib.String name);
+        object getApplicationAttribute(System.String name);
         
-        void setApplicationAttribute(vjslib.String name, object value);
+        void setApplicationAttribute(System.String name, object value);
         
         java.util.Locale getSystemLocale();
         
