@@ -48,34 +48,29 @@ namespace com.obrotro.wing.aspnetadaptor {
         }
         
         public virtual Component[] getChildComponents() {
-            Component[] childComponents = new Component[0];
-            return childComponents;
+            return new Component[0];
         }
         
         public virtual System.String[] listResourcePath(System.String root, System.String path) {
             System.String rootPath = this.getRootPath(root);
             if ((rootPath == null)) {
-                System.String[] emptyPaths = new System.String[0];
-                return emptyPaths;
+                return new System.String[0];
             }
             System.String fpath = new System.Text.StringBuilder().Append(this.appFilePath).Append(rootPath).ToString();
             if (!isWithinBase(fpath, new System.Text.StringBuilder().Append(fpath).Append(path).ToString())) {
-                System.String[] outsidePaths = new System.String[0];
-                return outsidePaths;
+                return new System.String[0];
             }
             System.String[] files;
             try {
                 files = System.IO.Directory.GetFiles(new System.Text.StringBuilder().Append(fpath).Append(path).ToString());
             } catch (System.Exception) {
-                System.String[] noFiles = new System.String[0];
-                files = noFiles;
+                files = new System.String[0];
             }
             System.String[] dirs;
             try {
                 dirs = System.IO.Directory.GetDirectories(new System.Text.StringBuilder().Append(fpath).Append(path).ToString());
             } catch (System.Exception) {
-                System.String[] noDirs = new System.String[0];
-                dirs = noDirs;
+                dirs = new System.String[0];
             }
             System.String[] mergedPaths = new System.String[(files.Length + dirs.Length)];
             int i = 0;
@@ -124,7 +119,7 @@ namespace com.obrotro.wing.aspnetadaptor {
         }
         
         public virtual void overrideSystemLocale(java.util.Locale locale) {
-            if (((object)locale) == null) {
+            if ((locale == null)) {
                 this.locale = Locale.getDefault();
             } else {
                 this.locale = locale;

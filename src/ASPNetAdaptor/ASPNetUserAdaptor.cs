@@ -112,8 +112,7 @@ namespace com.obrotro.wing.aspnetadaptor {
         }
         
         public virtual com.obrotro.wing.Component[] getChildComponents() {
-            com.obrotro.wing.Component[] childComponents = new com.obrotro.wing.Component[0];
-            return childComponents;
+            return new com.obrotro.wing.Component[0];
         }
         
         public virtual java.util.Map getSessionCache() {
@@ -240,10 +239,9 @@ namespace com.obrotro.wing.aspnetadaptor {
         
         public static System.String getCookiePath(System.Web.HttpContext context) {
             System.String path = System.Web.HttpUtility.UrlPathEncode(context.Request.ApplicationPath);
-            System.String cookiePath = ((path.EndsWith("/") 
+            return ((path.EndsWith("/") 
                         == false) 
                         ? new System.Text.StringBuilder().Append(path).Append("/").ToString() : path);
-            return cookiePath;
         }
     }
 }
